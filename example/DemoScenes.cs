@@ -1,0 +1,7 @@
+// Scenes: to be written.
+public static class DemoScenes
+{
+	public static void Register()
+	{
+	}
+}

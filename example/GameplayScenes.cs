@@ -1,0 +1,7 @@
+// Scenes: to be written.
+public static class GameplayScenes
+{
+	public static void Register()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Scenes: to be written.
+public static class MenuScenes
+{
+	public static void Register()
+	{
+	}
+}

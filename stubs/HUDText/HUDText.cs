@@ -1,0 +1,6 @@
+// Plain stand-in for HUDText's HUDText (floating text above an object): only named.
+using UnityEngine;
+
+public class HUDText : MonoBehaviour
+{
+}
