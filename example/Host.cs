@@ -9,7 +9,8 @@
 //   key <KeyCode>                presses and releases a key; down / up <KeyCode> hold or let go
 //   wait <seconds>               runs frames
 //   show                         the scene, open panels and the texts of the visible labels
-// An object is named as in the scene; "name#2" is the second object of that name.
+// After each line the host prints what came on screen. An object is named as in the scene;
+// "name#2" is the second object of that name.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -30,11 +31,19 @@ public static class Host
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 			return "";
+		if (w[0] == "show")
+			return Show();
+		string[] before = Screen();
+		string said = Act(w, line);
+		return said + string.Concat(Screen().Except(before).Select(l => l + "\n"));
+	}
+
+	static string Act(string[] w, string line)
+	{
 		try
 		{
 			switch (w[0])
 			{
-				case "show": return Show();
 				case "wait": return Run(float.Parse(w[1], CultureInfo.InvariantCulture));
 				case "key": Input.SetKey(Key(w[1]), true); Step(); Input.SetKey(Key(w[1]), false); break;
 				case "down": Input.SetKey(Key(w[1]), true); break;
@@ -87,17 +96,19 @@ public static class Host
 		return string.Concat(Engine.Errors.Skip(errors).Select(e => "error: " + e.GetType().Name + ": " + e.Message + "\n"));
 	}
 
-	public static string Show()
-	{
-		StringBuilder s = new StringBuilder("scene: " + Engine.ActiveScene + "\n");
-		foreach (CustomPanel p in UnityEngine.Object.FindObjectsOfType<CustomPanel>().Where(p => p.is_active))
-			s.Append("panel: " + p.name + "\n");
-		foreach (FlyPanel p in UnityEngine.Object.FindObjectsOfType<FlyPanel>().Where(p => p.active))
-			s.Append("panel: " + p.name + "\n");
-		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && l.alpha > 0f && !string.IsNullOrEmpty(l.text)))
-			s.Append(l.name + ": " + l.text.Replace("\n", " / ") + "\n");
-		return s.ToString();
-	}
+	public static string Show() => string.Concat(Screen().Select(l => l + "\n"));
+
+	static string[] Screen() =>
+		new[] { "scene: " + Engine.ActiveScene }
+		.Concat(UnityEngine.Object.FindObjectsOfType<CustomPanel>().Where(p => p.is_active).Select(p => "panel: " + p.name))
+		.Concat(UnityEngine.Object.FindObjectsOfType<FlyPanel>().Where(p => p.active).Select(p => "panel: " + p.name + Shown(p.main_obj.transform)))
+		.Concat(UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && l.alpha > 0f && !string.IsNullOrEmpty(l.text))
+			.Select(l => l.name + ": " + l.text.Replace("\n", " / ")))
+		.ToArray();
+
+	// The pictures a panel shows: its active parts that are not labels.
+	static string Shown(Transform content) =>
+		string.Concat(content.Cast<Transform>().Where(c => c.gameObject.activeSelf && c.GetComponent<UILabel>() == null).Select(c => " " + c.name));
 
 	/// <summary>The active object of that name; "name#n" is the n-th one.</summary>
 	public static GameObject Find(string name)

@@ -35,6 +35,16 @@ public static class Placeholders
 		return c;
 	}
 
+	/// <summary>Fills the named references of a component with placeholders under another parent.</summary>
+	public static void Put(Component c, Transform parent, params string[] fields)
+	{
+		foreach (string name in fields)
+		{
+			FieldInfo f = c.GetType().GetField(name);
+			f.SetValue(c, Blank(f.FieldType, name, parent, 0));
+		}
+	}
+
 	static bool IsUnset(object v) => v == null || (v is UnityEngine.Object o && !o);
 
 	static object Blank(Type type, string name, Transform parent, int depth)

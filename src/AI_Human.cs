@@ -83,6 +83,7 @@ public class AI_Human : MonoBehaviour
 		RecreateSplineScript(false);
 
 		path_script.pathContainer = path;
+		path_script.startPoint = curr_waypoint;
 		if(closed)
 		{
 			path_script.loopType = splineMove.LoopType.loop;

@@ -6,20 +6,19 @@ using UnityEngine;
 /// </summary>
 public class Deformer : MonoBehaviour
 {
-	public Terrain terrain;
 	public float radius = 2.0f;
 	public float depth = 0.3f;
 	public int dug_layer = 1;
 
+	private Terrain terrain;
 	private float[,] heights;
 	private int heights_x;
 	private int heights_y;
 
 	void Start ()
 	{
-		if (terrain == null) {
-			terrain = Terrain.activeTerrain;
-		}
+		// The terrain is the map's, loaded beside the level that holds the sphere.
+		terrain = Terrain.activeTerrain;
 	}
 
 	// Corner and size, in cells of a map of the given resolution, of the square under the sphere.

@@ -18,7 +18,11 @@ public class FastLoader : MonoBehaviour
 
     void LateUpdate()
     {
-        
+        if (!doneOnce)
+        {
+            doneOnce = true;
+            StartCoroutine(Load());
+        }
     }
     IEnumerator Load()
     {

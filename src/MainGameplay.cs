@@ -139,6 +139,7 @@ public class MainGameplay : MonoBehaviour {
 	private float 		last_update_showfullad;
 	private	float 		last_update_wf;
 	private  int		headlights_phase;
+	private  int		handbrake_phase;
 	[HideInInspector]
 	public bool		win_or_fail;
 	public UILabel		val_finish_xp;
@@ -1918,7 +1919,7 @@ public class MainGameplay : MonoBehaviour {
 						if (Level.multiplayer == 0) {
 							WinFail (true);
 						} else {
-							cements_transported = 0;
+							snow_cleaned = 0;
 							PopupXP("GOOD JOB!", 1000);
 							SetMPDest(0);
 						}
@@ -2124,6 +2125,12 @@ public class MainGameplay : MonoBehaviour {
 		}
 
 		
+	}
+
+	// ACTION BUTTON: the current vehicle switches between driving and working its tool.
+	public void ActionButton() {
+		vehicles[currVehicle].action = 1 - vehicles[currVehicle].action;
+		SetGUISteering();
 	}
 
 	#endregion
@@ -2537,7 +2544,7 @@ public class MainGameplay : MonoBehaviour {
 		
 		vehicles[currVehicle].vehicleController.RefreshSteeringMode();
 		
-		HideMainPanels(false);
+		HideMainPanels(true);
 
 		// COAL MINE
 		if (Level.GetGameMode() == 0) {
@@ -2584,16 +2591,15 @@ public class MainGameplay : MonoBehaviour {
 	
 	// Handbrake
 	public void Handbrake() {
-		// Toggles between 0 and 1 using the same counter as the headlight cycle, so the two
-		// buttons affect each other's next state.
-		headlights_phase = (headlights_phase+1)%2;
+		// Toggles between 0 and 1.
+		handbrake_phase = (handbrake_phase+1)%2;
 		
-		if (headlights_phase == 0) {
+		if (handbrake_phase == 0) {
 			
 			handbrakeOff.SetActive(true);
 			handbrakeON.SetActive(false);
 
-		} else if (headlights_phase == 1) {
+		} else if (handbrake_phase == 1) {
 			
 			handbrakeOff.SetActive(false);
 			handbrakeON.SetActive(true);

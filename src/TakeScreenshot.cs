@@ -14,6 +14,7 @@ public class TakeScreenshot : MonoBehaviour
 				screenshotCount++;
 				filename = "screenshot" + screenshotCount + ".png";
 			} while (File.Exists(filename));
+			ScreenCapture.CaptureScreenshot(filename);
 		}
     }
 }

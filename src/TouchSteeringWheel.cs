@@ -17,8 +17,8 @@ public class TouchSteeringWheel : MonoBehaviour
 	private bool pressed;
 
 	public bool visible {
-		get { return wheel.activeSelf; }
-		set { wheel.SetActive (value); }
+		get { return gameObject.activeSelf; }
+		set { gameObject.SetActive (value); }
 	}
 
 	void OnPress (bool isDown)
@@ -33,15 +33,13 @@ public class TouchSteeringWheel : MonoBehaviour
 
 	void Update ()
 	{
-		if (!visible || !swheel_mode) {
+		if (!swheel_mode || (!pressed && angle == 0.0f)) {
 			return;
 		}
-		if (!pressed && angle != 0.0f) {
+		if (!pressed) {
 			angle = Mathf.MoveTowards (angle, 0.0f, return_speed * Time.deltaTime);
 		}
 		wheel.transform.localEulerAngles = new Vector3 (0.0f, 0.0f, -angle);
-		if (pressed || angle != 0.0f) {
-			main.vehicles [main.currVehicle].vehicleController.steer = angle / max_angle;
-		}
+		main.vehicles [main.currVehicle].vehicleController.steer = angle / max_angle;
 	}
 }

@@ -19,6 +19,7 @@ namespace SWS
 		public PathType pathType = PathType.CatmullRom;
 		public float speed = 5f;
 		public AxisConstraint lockRotation = AxisConstraint.None;
+		public int startPoint;
 
 		private bool moving;
 		private bool paused;
@@ -26,8 +27,8 @@ namespace SWS
 
 		public void StartMove()
 		{
-			transform.position = pathContainer.waypoints[0].position;
-			next = 1;
+			transform.position = pathContainer.waypoints[startPoint].position;
+			next = startPoint + 1;
 			moving = true;
 			paused = false;
 		}

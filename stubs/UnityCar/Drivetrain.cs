@@ -1,7 +1,7 @@
-// Plain stand-in for the car physics package's drivetrain: an engine whose rpm follows the
-// throttle once started and idles after, a gearbox (0 R, 1 N, 2 and up forward) that pushes the
-// car's body along its forward axis, brakes, and steering that turns the body. No tyre or
-// suspension model.
+// Plain stand-in for the car physics package's drivetrain: an engine that runs from the start,
+// its rpm following the throttle and idling after (one that stalled stays off until startEngine
+// cranks it), a gearbox (0 R, 1 N, 2 and up forward) that pushes the car's body along its
+// forward axis, brakes, and steering that turns the body. No tyre or suspension model.
 using UnityEngine;
 
 public class Drivetrain : MonoBehaviour
@@ -28,7 +28,7 @@ public class Drivetrain : MonoBehaviour
 	public float maxSteerAngle = 30f;
 	public float wheelbase = 4f;
 
-	bool running;
+	bool running = true;
 	Rigidbody body;
 
 	void Awake()
@@ -59,7 +59,7 @@ public class Drivetrain : MonoBehaviour
 
 		if (automatic && running)
 		{
-			if (gear == 1 && throttle > 0f)
+			if (gear == 1 && throttle > 0f && !startEngine)
 				gear = 2;
 			else if (gear >= 2 && gear < 7 && speed > TopSpeed(gear) * 0.9f)
 				gear++;

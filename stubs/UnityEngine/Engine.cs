@@ -22,7 +22,17 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<Object>> resources = new Dictionary<string, Func<Object>>();
 		static readonly Dictionary<string, Object> loaded_resources = new Dictionary<string, Object>();
-		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+		static readonly string[] loop_messages = { "FixedUpdate", "Update", "LateUpdate" };
+		static readonly Dictionary<Type, MethodInfo[]> loops = new Dictionary<Type, MethodInfo[]>();
+		static readonly MonoBehaviour[][] phase_scripts = new MonoBehaviour[3][];
+		static int phase_version = -1;
+		static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
+
+		// Bumped by every change of what is loaded or active; the active components are kept until then.
+		internal static int version;
+		static int active_version = -1;
+		static Component[] active_components;
 
 		/// <summary>Exceptions thrown by scripts; like Unity, the frame goes on after logging them.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
@@ -52,16 +62,16 @@ namespace UnityEngine
 			while (Time.fixed_time + Time.fixedDeltaTime <= Time.now + 1e-6)
 			{
 				Time.BeginFixed();
-				Phase("FixedUpdate");
+				Phase(0);
 				foreach (Rigidbody rb in SceneComponents(false).OfType<Rigidbody>().ToArray())
 					rb.Step(Time.fixedDeltaTime);
 				RunCoroutines(2);
 				Time.in_fixed = false;
 			}
 			RunStarts();
-			Phase("Update");
+			Phase(1);
 			RunCoroutines(0);
-			Phase("LateUpdate");
+			Phase(2);
 			RunCoroutines(1);
 			ProcessDestroys();
 			ProcessLoads();
@@ -85,7 +95,9 @@ namespace UnityEngine
 						c.destroyed = true;
 				}
 			roots.Clear();
+			version++;
 			coroutines.Clear();
+			unstarted.Clear();
 			pending_awake.Clear();
 			pending_destroy.Clear();
 			pending_loads.Clear();
@@ -113,8 +125,17 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> SceneObjects(bool includeInactive) =>
 			roots.ToArray().SelectMany(r => r.Walk(includeInactive));
 
-		internal static IEnumerable<Component> SceneComponents(bool includeInactive) =>
-			SceneObjects(includeInactive).SelectMany(g => g.components.ToArray()).Where(c => !c.destroyed);
+		internal static IEnumerable<Component> SceneComponents(bool includeInactive)
+		{
+			if (includeInactive)
+				return SceneObjects(true).SelectMany(g => g.components.ToArray()).Where(c => !c.destroyed);
+			if (active_version != version)
+			{
+				active_components = SceneObjects(false).SelectMany(g => g.components).Where(c => !c.destroyed).ToArray();
+				active_version = version;
+			}
+			return active_components;
+		}
 
 		internal static Component NewComponent(Type type)
 		{
@@ -125,6 +146,7 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
+			version++;
 			if (!c.m_go.in_scene)
 				return;
 			if (loading_scene > 0)
@@ -140,6 +162,7 @@ namespace UnityEngine
 			c.awoken = true;
 			if (c is MonoBehaviour m)
 			{
+				unstarted.Add(m);
 				Call(m, "Awake", null, false);
 				if (m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
 					Call(m, "OnEnable", null, false);
@@ -148,7 +171,8 @@ namespace UnityEngine
 
 		internal static void ActivationChanged(GameObject go, bool now_active)
 		{
-			foreach (GameObject g in Subtree(go))
+			version++;
+			foreach (GameObject g in Subtree(go).ToArray())
 				foreach (Component c in g.components.ToArray())
 				{
 					if (now_active && !c.awoken)
@@ -198,6 +222,7 @@ namespace UnityEngine
 				foreach (GameObject sub in root.Walk(true))
 					sub.in_scene = true;
 				roots.Add(root);
+				version++;
 				foreach (GameObject sub in root.Walk(false).ToArray())
 					foreach (Component c in sub.components.ToArray())
 						Added(c);
@@ -291,6 +316,7 @@ namespace UnityEngine
 
 		internal static void DestroyNow(Object obj)
 		{
+			version++;
 			if (obj is GameObject g)
 			{
 				GameObject[] all = g.Walk(true).ToArray();
@@ -334,7 +360,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name, int parameters)
 		{
-			Tuple<Type, string, int> key = Tuple.Create(type, name, parameters);
+			(Type, string, int) key = (type, name, parameters);
 			if (methods.TryGetValue(key, out MethodInfo found))
 				return found;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -353,11 +379,14 @@ namespace UnityEngine
 			MethodInfo method = FindMethod(m.GetType(), name, with_arg ? 1 : 0);
 			if (method == null)
 				return;
+			Invoke(m, method, method.GetParameters().Length == 1 ? new[] { arg } : null);
+		}
+
+		static void Invoke(MonoBehaviour m, MethodInfo method, object[] args)
+		{
 			try
 			{
-				object[] args = method.GetParameters().Length == 1 ? new[] { arg } : null;
-				object result = method.Invoke(m, args);
-				if (result is IEnumerator e)
+				if (method.Invoke(m, args) is IEnumerator e)
 					StartCoroutine(m, e);
 			}
 			catch (Exception e)
@@ -366,21 +395,41 @@ namespace UnityEngine
 			}
 		}
 
+		// Start runs once, before the first update of an enabled script on an active object.
 		static void RunStarts()
 		{
-			foreach (Component c in SceneComponents(false).ToArray())
-				if (c is MonoBehaviour m && m.awoken && !m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
+			foreach (MonoBehaviour m in unstarted.ToArray())
+				if (m.destroyed)
+					unstarted.Remove(m);
+				else if (m.enabled && m.gameObject.activeInHierarchy)
 				{
+					unstarted.Remove(m);
 					m.started = true;
 					Call(m, "Start", null, false);
 				}
 		}
 
-		static void Phase(string message)
+		// 0 FixedUpdate, 1 Update, 2 LateUpdate: the active scripts that have it, kept until the
+		// scene changes; while it is unchanged they are all still active.
+		static void Phase(int message)
 		{
-			foreach (Component c in SceneComponents(false).ToArray())
-				if (c is MonoBehaviour m && m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
-					Call(m, message, null, false);
+			if (phase_version != version)
+			{
+				MonoBehaviour[] scripts = ((Component[])SceneComponents(false)).OfType<MonoBehaviour>().ToArray();
+				for (int i = 0; i < 3; i++)
+					phase_scripts[i] = scripts.Where(m => Loop(m.GetType())[i] != null).ToArray();
+				phase_version = version;
+			}
+			foreach (MonoBehaviour m in phase_scripts[message])
+				if (m.started && m.enabled && !m.destroyed && (phase_version == version || m.gameObject.activeInHierarchy))
+					Invoke(m, Loop(m.GetType())[message], null);
+		}
+
+		static MethodInfo[] Loop(Type type)
+		{
+			if (!loops.TryGetValue(type, out MethodInfo[] found))
+				loops[type] = found = loop_messages.Select(n => FindMethod(type, n, 0)).ToArray();
+			return found;
 		}
 
 		// ---- coroutines ----

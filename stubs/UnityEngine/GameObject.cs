@@ -24,7 +24,10 @@ namespace UnityEngine
 			components.Add(t);
 			in_scene = Engine.building_assets == 0;
 			if (in_scene)
+			{
 				Engine.roots.Add(this);
+				Engine.version++;
+			}
 			foreach (Type type in types)
 				AddComponent(type);
 		}

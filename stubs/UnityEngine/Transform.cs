@@ -67,6 +67,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
+			Engine.version++;
 			if (m_parent != null)
 				m_parent.children.Remove(this);
 			else
