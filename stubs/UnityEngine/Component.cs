@@ -46,7 +46,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled => m_enabled && m_go != null && m_go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -60,10 +59,5 @@ namespace UnityEngine
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
 			return StartCoroutine((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
 		}
-
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 }

@@ -16,14 +16,11 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -37,7 +34,7 @@ namespace UnityEngine
 	{
 		int played_frame = -1;
 
-		public string playing { get; private set; }
+		string playing;
 		public bool isPlaying => played_frame == Time.frameCount;
 
 		public bool Play() => Play("");
@@ -55,10 +52,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public string state { get; private set; }
+		string state;
 
 		public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
-		public void Play(string stateName) { state = stateName; }
 	}
 
 	public class ParticleSystem : Component
@@ -76,11 +72,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
-		public float fieldOfView = 60f;
 		public float[] layerCullDistances = new float[32];
-
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 	}
 
 	public enum LightShadows { None, Hard, Soft }
@@ -88,8 +80,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightShadows shadows;
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class Texture : Object
@@ -117,24 +107,20 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 
 		public Color color = Color.white;
 		public Texture mainTexture;
 
-		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero;
+		// No renderer: nothing is drawn with it.
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material;
-
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		/// <summary>No renderer here: seen when enabled, active and within the far plane of an enabled camera.</summary>
 		public bool isVisible => enabled && gameObject.activeInHierarchy &&
@@ -190,8 +176,6 @@ namespace UnityEngine
 			get { return layers; }
 			set { layers = value; alphas = new float[alphamapResolution, alphamapResolution, value.Length]; }
 		}
-
-		public float GetHeight(int x, int y) => heights[y, x] * size.y;
 
 		public float[,] GetHeights(int xBase, int yBase, int width, int height)
 		{

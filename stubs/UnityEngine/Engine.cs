@@ -180,7 +180,7 @@ namespace UnityEngine
 					else if (c is MonoBehaviour m && m.awoken && m.enabled)
 					{
 						if (!now_active)
-							StopCoroutines(m, null);
+							StopCoroutines(m);
 						Call(m, now_active ? "OnEnable" : "OnDisable", null, false);
 					}
 				}
@@ -352,7 +352,7 @@ namespace UnityEngine
 				if (m.enabled && m.gameObject.activeInHierarchy)
 					Call(m, "OnDisable", null, false);
 				Call(m, "OnDestroy", null, false);
-				StopCoroutines(m, null);
+				StopCoroutines(m);
 			}
 		}
 
@@ -449,10 +449,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Coroutine which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in coroutines)
-				if (c.owner == (object)owner && (which == null || c == which))
+				if (c.owner == (object)owner)
 					c.done = true;
 		}
 

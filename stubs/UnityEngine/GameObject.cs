@@ -121,8 +121,6 @@ namespace UnityEngine
 			return Engine.SceneObjects(false).FirstOrDefault(g => g.name == name);
 		}
 
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects(false).FirstOrDefault(g => g.tag == tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects(false).Where(g => g.tag == tag).ToArray();
 	}
 }

@@ -18,10 +18,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) => Held("key:" + Normal(name)) && Now("key:" + Normal(name));
 		public static bool GetKeyUp(string name) => !Held("key:" + Normal(name)) && Now("key:" + Normal(name));
 		public static bool GetButton(string name) => Held("button:" + name);
-		public static bool GetButtonDown(string name) => Held("button:" + name) && Now("button:" + name);
-		public static bool GetButtonUp(string name) => !Held("button:" + name) && Now("button:" + name);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
-		public static float GetAxisRaw(string name) => GetAxis(name);
 		public static string[] GetJoystickNames() => (string[])joysticks.Clone();
 
 		// The stand-in's own: the host sets keys, buttons, axes and joysticks. A change counts for
@@ -75,8 +72,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}

@@ -61,10 +61,6 @@ namespace UnityEngine
 		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(new Vector3(radius * 2, height, radius * 2), transform.lossyScale));
 	}
 
-	public class MeshCollider : Collider { }
-
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public class CharacterController : CapsuleCollider
 	{
 		public float skinWidth = 0.08f;
@@ -72,7 +68,7 @@ namespace UnityEngine
 		public Vector3 velocity { get; private set; }
 
 		/// <summary>Moves by motion; a downward move stops on the top of a collider below it.</summary>
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			Vector3 from = transform.position, to = from + motion;
 			float foot = height * 0.5f - center.y;
@@ -88,7 +84,6 @@ namespace UnityEngine
 					}
 			transform.position = to;
 			velocity = Time.deltaTime > 0f ? (to - from) / Time.deltaTime : Vector3.zero;
-			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
 
@@ -100,9 +95,7 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool isKinematic;
-		public bool useGravity = true;
 		bool sleeping;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -132,7 +125,6 @@ namespace UnityEngine
 		public void MoveRotation(Quaternion q) { transform.rotation = q; }
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() => sleeping;
 
 		internal void Step(float dt)
 		{
@@ -177,7 +169,6 @@ namespace UnityEngine
 		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 		public const int AllLayers = ~0;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, maxDistance, DefaultRaycastLayers);

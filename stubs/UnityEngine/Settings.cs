@@ -10,11 +10,9 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine(e); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
 	}
 
 	public static class Screen
@@ -32,10 +30,9 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level = 2;
+		public static int level { get; private set; } = 2;
 
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = index; }
-		public static int GetQualityLevel() => level;
 	}
 
 	public static class RenderSettings

@@ -13,12 +13,9 @@ namespace UnityEngine
 
 		public static float time => (float)(in_fixed ? fixed_time : now);
 		public static float deltaTime => in_fixed ? fixedDeltaTime : delta;
-		public static float fixedTime => (float)fixed_time;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime => (float)unscaled;
-		public static float realtimeSinceStartup => (float)unscaled;
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame(float dt)
@@ -73,19 +70,14 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress => isDone ? 1f : 0f;
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
 		public static bool isPlaying => true;
-		public static string loadedLevelName => Engine.ActiveScene;
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLoad(name, false);
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Engine.QueueLoad(name, true);
-		public static void LoadLevel(string name) { Engine.QueueLoad(name, false); }
-		public static void OpenURL(string url) { }
-		public static void Quit() { }
 	}
 
 	public static class Resources
@@ -119,18 +111,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) => Engine.QueueLoad(name, false);
-		public static void LoadScene(string name, LoadSceneMode mode) => Engine.QueueLoad(name, mode == LoadSceneMode.Additive);
-		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(name, mode == LoadSceneMode.Additive);
-		public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
 	}
 }

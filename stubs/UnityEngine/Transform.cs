@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		public Transform root => m_parent == null ? this : m_parent.root;
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 
 		public void SetParent(Transform p) => SetParent(p, true);
 
@@ -98,14 +97,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (t == p)
-					return true;
-			return false;
-		}
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 l = local_position + local_rotation * Vector3.Scale(local_scale, p);
@@ -121,7 +112,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
@@ -131,21 +121,6 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero)
 				rotation = Quaternion.LookRotation(d, worldUp);
-		}
-
-		public void Translate(Vector3 t) => Translate(t, Space.Self);
-		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(t) : t;
-
-		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-
-		public void Rotate(Vector3 euler, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self)
-				local_rotation = local_rotation * q;
-			else
-				rotation = q * rotation;
 		}
 
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
