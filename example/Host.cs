@@ -9,6 +9,7 @@
 //   key <KeyCode>                presses and releases a key; down / up <KeyCode> hold or let go
 //   wait <seconds>               runs frames
 //   show                         the scene, open panels and the texts of the visible labels
+//   show <object>                its position, rotation and active children
 // After each line the host prints what came on screen. An object is named as in the scene;
 // "name#2" is the second object of that name.
 using System;
@@ -20,9 +21,9 @@ using UnityEngine;
 
 public static class Host
 {
-	public static string Start()
+	public static string Start(string scene)
 	{
-		Engine.LoadScene("MainMenu");
+		Engine.LoadScene(scene);
 		return Step();
 	}
 
@@ -32,7 +33,7 @@ public static class Host
 		if (w.Length == 0)
 			return "";
 		if (w[0] == "show")
-			return Show();
+			return w.Length > 1 ? Pose(w[1]) : Show();
 		string[] before = Screen();
 		string said = Act(w, line);
 		return said + string.Concat(Screen().Except(before).Select(l => l + "\n"));
@@ -94,6 +95,19 @@ public static class Host
 			return e.Message + "\n";
 		}
 		return string.Concat(Engine.Errors.Skip(errors).Select(e => "error: " + e.GetType().Name + ": " + e.Message + "\n"));
+	}
+
+	static string Pose(string name)
+	{
+		try
+		{
+			Transform t = Find(name).transform;
+			return t.name + " " + t.position + " " + t.eulerAngles + string.Concat(t.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => " " + c.name)) + "\n";
+		}
+		catch (ArgumentException e)
+		{
+			return "cannot show " + name + ": " + e.Message + "\n";
+		}
 	}
 
 	public static string Show() => string.Concat(Screen().Select(l => l + "\n"));

@@ -2598,11 +2598,15 @@ public class MainGameplay : MonoBehaviour {
 			
 			handbrakeOff.SetActive(true);
 			handbrakeON.SetActive(false);
+			vehicles[currVehicle].handbrake = false;
+			vehicles[currVehicle].vehicleController.handbrakeValue = 0.0f;
 
 		} else if (handbrake_phase == 1) {
 			
 			handbrakeOff.SetActive(false);
 			handbrakeON.SetActive(true);
+			vehicles[currVehicle].handbrake = true;
+			vehicles[currVehicle].vehicleController.handbrakeValue = 1.0f;
 			
 		} 
 	}

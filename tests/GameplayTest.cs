@@ -88,8 +88,16 @@ public class GameplayTest : GameTest
 		// The two buttons keep their own cycles.
 		Do("call MainGameplay.HeadlightsPhase");
 		Assert.Equal("high high", Lights());
+		// The handbrake holds the vehicle against the throttle until it is let off.
+		Vector3 at = Current.transform.position;
+		Do("down W");
+		Engine.Run(3f);
+		Assert.Equal((true, at), (Current.handbrake, Current.transform.position));
 		Do("call MainGameplay.Handbrake");
 		Assert.Equal((false, true), (Main.handbrakeON.activeSelf, Main.handbrakeOff.activeSelf));
+		Engine.Run(1f);
+		Assert.False(Current.handbrake);
+		Assert.True(Vector3.Distance(at, Current.transform.position) > 1f);
 	}
 
 	[Fact]
