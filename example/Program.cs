@@ -1,5 +1,6 @@
 // The host: does what Unity's player does for the game's scripts. It registers the scenes, opens
-// the one named as the first argument (the menu without one), then runs the lines typed on standard input (see Host) and shows the screen at the end.
+// the one named as the first argument (the menu without one), then runs the lines typed on
+// standard input (see Host) and shows the screen at the end.
 using System;
 using UnityEngine;
 
