@@ -95,7 +95,6 @@ public class AI_Human : MonoBehaviour
 		path_script.StartMove();
 		
 		path_script.closeLoop = true;
-		path_script.loopType = splineMove.LoopType.loop;
 
 		SetRagdoll(false);
 		spawn_time = Time.time;

@@ -4,7 +4,7 @@ public class CarHull : MonoBehaviour {
 	public AudioSource Audio;
 	public ImpactDeformable[] Bumpers;
 	
-	void Awake() {
+	void OnEnable() {
 		GetComponent<ImpactDeformable>().OnDeformForce += new System.Action<ImpactDeformable, Vector3, Vector3>(CarHull_OnDeformForce);
 		foreach(var bumper in Bumpers) {
 			bumper.OnDeformForce += new System.Action<ImpactDeformable, Vector3, Vector3>(CarHull_OnDeformForce);

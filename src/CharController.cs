@@ -18,6 +18,7 @@ public class CharController : MonoBehaviour {
    	CharacterController chcr;
 	private Vector2 deltaMove;
 	private Vector2 deltaRot;
+	private Vector3 moveDir;
 	// Use this for initialization
 	void Start () {
     	chcr = GetComponent<CharacterController>();
@@ -40,15 +41,13 @@ public class CharController : MonoBehaviour {
 			timer = 0f;
 	   }
 		
-		Vector3 moveDir = Vector3.zero;
 	   if (chcr.isGrounded) {
 			moveDir = new Vector3(deltaMove.x, 0, deltaMove.y);
 			moveDir *= speed;
 			if (Input.GetButton("Jump"))
 				moveDir.y = jumpSpeed;
 	   }
-	   // moveDir is rebuilt every frame, so gravity is a constant pull, not accumulated fall
-	   // speed.
+	   // moveDir is kept between frames, so the fall speed grows while airborne.
 	   moveDir.y -= gravity * Time.deltaTime;
 	   chcr.Move(moveDir*Time.deltaTime);
 	   

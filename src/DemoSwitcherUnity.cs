@@ -75,6 +75,8 @@ public class DemoSwitcherUnity : MonoBehaviour
 		// step.
 		rb.MovePosition(startPosCar);
 		rb.MoveRotation(startRotCar);
+		rb.velocity = Vector3.zero;
+		rb.angularVelocity = Vector3.zero;
 		
 		mainCamera.target = car;
 		mainCamera.offsetY = 0f;

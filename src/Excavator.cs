@@ -111,12 +111,15 @@ public class Excavator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaving the terrain disarms only an empty bucket; a loaded one keeps its state.
+	/// Leaving the terrain disarms only an empty bucket and stops its taking particles; a loaded
+	/// one keeps its state.
 	/// </summary>
 	void OnTriggerExit (Collider col)
 	{
 		if (!loaded && col.tag == "TerenExcavabil") {
 			can_take_load = false;
+			taking_particles.Stop ();
+			particles_state = 0;
 		}
 	}
 

@@ -287,7 +287,7 @@ public class MainGameplay : MonoBehaviour {
 			AudioListener.pause = true;
 			transition.gameObject.SetActive(false);
 			HideMainPanels(false);
-			StartStopEngine(true);
+			StartStopEngine(false);
 			popup.HideWhenPaused();
 		}
 	}
@@ -640,7 +640,7 @@ public class MainGameplay : MonoBehaviour {
 			if (skidmarks)
 			{
 				Skidmarks tempSkid = (Skidmarks)Instantiate (skidmarks, Vector3.zero, Quaternion.identity);
-				vehicles[0].transform.GetComponent<CarDynamics>().skidmarks = tempSkid;
+				vehicles[c].transform.GetComponent<CarDynamics>().skidmarks = tempSkid;
 			}
 		}
 		
@@ -2346,12 +2346,12 @@ public class MainGameplay : MonoBehaviour {
 
 	public void WinFail(bool win) {
 
-		// INTERSTITIAL
-		CytarenSdk.Instance.ShowInterstitial ();
-
 		// win_or_fail latches after the first call, so later wins or fails from the goal checks
-		// are ignored. The interstitial call above the guard still runs on every call.
+		// are ignored.
 		if (!win_or_fail) {
+
+			// INTERSTITIAL
+			CytarenSdk.Instance.ShowInterstitial ();
 
 			// IS WIN
 			win_or_fail = true;
@@ -2445,7 +2445,7 @@ public class MainGameplay : MonoBehaviour {
 				}
 				
 				// CHECK LEVEL UP
-				if (Level.GetTotalXP() > Level.GetLevel()*10000	) {
+				if (Level.GetTotalXP()+xp_points > Level.GetLevel()*10000	) {
 					Level.SetLevel(Level.GetLevel()+1);
 					
 					// +5 COINS

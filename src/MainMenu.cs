@@ -824,8 +824,9 @@ public class MainMenu : MonoBehaviour
         yield return myW;
 
         // The picture is resized to 67x67 before it is assigned to the profile texture.
-        myW.texture.Resize(67, 67);
-        profile_pic.mainTexture = myW.texture;
+        Texture2D texture = myW.texture;
+        texture.Resize(67, 67);
+        profile_pic.mainTexture = texture;
     }
 
     public void SaveToCloud()

@@ -137,12 +137,13 @@ public class MultiplayerTest : GameTest
 		FlatBedTrailer trailer = main.vehicles[0].flatbed_trailer;
 
 		trailer.SpawnLoadMP();
+		trailer.SpawnLoadMP();
 		Engine.Run(4f);
 		Assert.Equal(1, main.loaded_pallets);
 
 		trailer.DespawnLoadMP();
 		Engine.Run(0.1f);
-		Assert.Equal(0, trailer.load_state);
+		Assert.Equal((0, 0), (trailer.load_state, main.loaded_pallets));
 		Assert.Null(GameObject.Find("load_mp(Clone)"));
 	}
 }

@@ -228,6 +228,9 @@ public class PiecesTest : GameTest
 		Near(new Vector3(0, 0, 250), shell.velocity);
 		Assert.True(character.position.y > start.y + 0.1f);
 		Input.SetButton("Jump", false);
+		// Gravity slows the 8 m/s jump over time: 0.3 s later it stands 1.5 m up.
+		Engine.Run(0.3f);
+		Assert.True(character.position.y > start.y + 1.4f);
 
 		demo.OnClickCharacter();
 		Near(start, character.position);
@@ -237,6 +240,7 @@ public class PiecesTest : GameTest
 		Near(new Vector3(-10, 0, 0), demo.tank.position);
 		Shows(demo.panelTank, demo.tank, 2f, 7f);
 		demo.car.position += Vector3.forward * 20f;
+		demo.car.GetComponent<Rigidbody>().velocity = Vector3.forward * 5f;
 		demo.OnClickCar();
 		Engine.Frame();
 		Near(new Vector3(10, 0, 0), demo.car.position);

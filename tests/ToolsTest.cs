@@ -201,14 +201,15 @@ public class ToolsTest : GameTest
 	}
 
 	[Theory]
-	[InlineData(10000, 1, 0)]
-	[InlineData(10001, 2, 5)]
-	public void Passing_the_levels_xp_levels_up_with_5_coins(int xp, int level, int coins)
+	[InlineData(4500, 1, 0, 1f)]
+	[InlineData(4501, 2, 5, 0.0001f)]
+	public void Passing_the_levels_xp_levels_up_with_5_coins(int xp, int level, int coins, float bar)
 	{
 		Level.SetTotalXP(xp);
-		Play(0);
+		MainGameplay main = Play(0);
 		Do("call MainGameplay.WinFail true");
 		Assert.Equal((level, coins, xp + 5500), (Level.GetLevel(), Level.GetGold(), Level.GetTotalXP()));
+		Assert.Equal(bar, main.progressbar_levelup.value, 1e-6f);
 	}
 
 	[Theory]
@@ -241,6 +242,7 @@ public class ToolsTest : GameTest
 		Do("call MainGameplay.MissionFailed");
 		Do("key Escape");
 		Assert.Equal((true, false, false), (main.Panels_Messages[15].active, main.Panel_Left.active, main.Panel_Pause.active));
+		Assert.Equal((false, 1f), (main.engine_on, main.vehicles[0].vehicleController.handbrakeValue));
 	}
 
 	[Theory]

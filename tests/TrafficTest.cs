@@ -220,6 +220,14 @@ public class TrafficTest : GameTest
 	}
 
 	[Fact]
+	public void A_pedestrian_spawned_midway_walks_on_from_there_not_from_the_path_start()
+	{
+		People(1, Path(new Vector3(0, 0, 10), new Vector3(130, 0, 0), new Vector3(130, 0, 50)));
+		Engine.Run(2.1f);
+		Assert.True(Vector3.Distance(Player.transform.position, Humans().Single().transform.position) > 120f);
+	}
+
+	[Fact]
 	public void A_hit_pedestrian_falls_as_a_ragdoll_and_stops()
 	{
 		People(1, Path(new Vector3(130, 0, 0), new Vector3(130, 0, 50)));
