@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The gameplay jobs (JOBS.md 8, 9, 12 to 17) through the "Gameplay" scene, then the rules they rest on.</summary>
+/// <summary>The gameplay jobs through the "Gameplay" scene, then the rules they rest on.</summary>
 public class GameplayTest : GameTest
 {
 	static MainGameplay Main => MainGameplay.Instance;

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22: each saved key reads back what was set, and its default while unset.</summary>
+/// <summary>Each saved key reads back what was set, and its default while unset.</summary>
 public class LevelTest : GameTest
 {
 	static object Get(string key, params object[] args) => typeof(Level).GetMethod("Get" + key).Invoke(null, args);

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu jobs (JOBS.md 1 to 7) through the "MainMenu" scene, then the rules they rest on.</summary>
+/// <summary>The menu jobs through the "MainMenu" scene, then the rules they rest on.</summary>
 public class MenuTest : GameTest
 {
 	static MainMenu Menu => MainMenu.Instance;

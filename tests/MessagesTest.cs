@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Job 21: the multiplayer messages on the wire.</summary>
+/// <summary>The multiplayer messages on the wire.</summary>
 public class MessagesTest : GameTest
 {
 	static byte[] Short(byte[] data) => data[..^1];

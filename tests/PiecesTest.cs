@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>The scene pieces (JOBS.md 23 to 27), run in the scenes of example/DemoScenes.</summary>
+/// <summary>The scene pieces, run in the scenes of example/DemoScenes.</summary>
 public class PiecesTest : GameTest
 {
 	static void RunTo(float time)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 and 11: the vehicles' tools worked from the HUD, the goals and the result screen.</summary>
+/// <summary>The vehicles' tools worked from the HUD, the goals and the result screen.</summary>
 public class ToolsTest : GameTest
 {
 	static MainGameplay Play(int mode, int level = 0)

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 and 19: traffic and pedestrians. The rules run in "Roads": the pools and a player at the
+/// Traffic and pedestrians. The rules run in "Roads": the pools and a player at the
 /// origin, with paths and spawners placed as a scene script would.
 /// </summary>
 public class TrafficTest : GameTest
