@@ -194,10 +194,9 @@ public class Excavator : MonoBehaviour
 				}
 				Debug.DrawRay (falling_particles.transform.position, fwd * 15, Color.green);
 				if (Level.multiplayer == 0) {
-					Vector3 fwdd = falling_particles.transform.TransformDirection (Vector3.forward);
 					// added_pamant limits AddPamant(true) to once per unload; in multiplayer the
 					// soil is handed over only when the window ends.
-					if (Physics.Raycast (falling_particles.transform.position, fwdd, 15, bena_layermask) && !added_pamant) {
+					if (Physics.Raycast (falling_particles.transform.position, fwd, 15, bena_layermask) && !added_pamant) {
 						vehicle.main.vehicles [0].dumpertruck.AddPamant (true);
 						added_pamant = true;
 					}

@@ -44,8 +44,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetGameMode()
     {
-        int b = PlayerPrefs.GetInt("gamemode", 0);
-        return b;
+        return PlayerPrefs.GetInt("gamemode", 0);
     }
 	
 	public static void SetGameMode(int b)
@@ -56,8 +55,7 @@ public class Level : MonoBehaviour
 	public static float GetGameTime()
     {
         // If no time has been stored yet, this returns 12.
-        float b = PlayerPrefs.GetFloat("gametime", 12);
-        return b;
+        return PlayerPrefs.GetFloat("gametime", 12);
     }
 	
 	public static void SetGameTime(float b)
@@ -67,8 +65,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetWeather()
     {
-        int b = PlayerPrefs.GetInt("gameweather", 0);
-        return b;
+        return PlayerPrefs.GetInt("gameweather", 0);
     }
 	
 	public static void SetWeather(int b)
@@ -78,8 +75,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetGold()
     {
-        int b = PlayerPrefs.GetInt("gold", 0);
-        return b;
+        return PlayerPrefs.GetInt("gold", 0);
     }
 	
 	public static void SetGold(int b)
@@ -89,8 +85,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTutorial()
     {
-        int b = PlayerPrefs.GetInt("tutorial", 0);
-        return b;
+        return PlayerPrefs.GetInt("tutorial", 0);
     }
 	
 	public static void SetTutorial(int b)
@@ -102,8 +97,7 @@ public class Level : MonoBehaviour
     {
         // The position is stored as three separate float keys. An axis that was never written
         // reads as 0, so a fresh save loads at the origin.
-        Vector3 a = new Vector3(PlayerPrefs.GetFloat("vehicle_pos_x", 0), PlayerPrefs.GetFloat("vehicle_pos_y", 0), PlayerPrefs.GetFloat("vehicle_pos_z", 0));
-        return a;
+        return new Vector3(PlayerPrefs.GetFloat("vehicle_pos_x", 0), PlayerPrefs.GetFloat("vehicle_pos_y", 0), PlayerPrefs.GetFloat("vehicle_pos_z", 0));
     }
 	
 	public static void SetVehiclePos(Vector3 pos)
@@ -117,8 +111,7 @@ public class Level : MonoBehaviour
 	
 	public static Vector3 GetVehicleRot()
     {
-        Vector3 a = new Vector3(PlayerPrefs.GetFloat("vehicle_rot_x", 0), PlayerPrefs.GetFloat("vehicle_rot_y", 0), PlayerPrefs.GetFloat("vehicle_rot_z", 0));
-        return a;
+        return new Vector3(PlayerPrefs.GetFloat("vehicle_rot_x", 0), PlayerPrefs.GetFloat("vehicle_rot_y", 0), PlayerPrefs.GetFloat("vehicle_rot_z", 0));
     }
 	
 	public static void SetVehicleRot(Vector3 rot)
@@ -130,8 +123,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTrailer()
     {
-        int b = PlayerPrefs.GetInt("has_trailer", 0);
-        return b;
+        return PlayerPrefs.GetInt("has_trailer", 0);
     }
 	
 	public static void SetTrailer(int b)
@@ -145,8 +137,7 @@ public class Level : MonoBehaviour
 	/// </summary>
 	public static Vector3 GetTrailerPos()
     {
-        Vector3 a = new Vector3(PlayerPrefs.GetFloat("trailer_pos_x", 0), PlayerPrefs.GetFloat("trailer_pos_y", 0), PlayerPrefs.GetFloat("trailer_pos_z", 0));
-        return a;
+        return new Vector3(PlayerPrefs.GetFloat("trailer_pos_x", 0), PlayerPrefs.GetFloat("trailer_pos_y", 0), PlayerPrefs.GetFloat("trailer_pos_z", 0));
     }
 	
 	public static void SetTrailerPos(Vector3 pos)
@@ -158,8 +149,7 @@ public class Level : MonoBehaviour
 	
 	public static Vector3 GetTrailerRot()
     {
-        Vector3 a = new Vector3(PlayerPrefs.GetFloat("trailer_rot_x", 0), PlayerPrefs.GetFloat("trailer_rot_y", 0), PlayerPrefs.GetFloat("trailer_rot_z", 0));
-        return a;
+        return new Vector3(PlayerPrefs.GetFloat("trailer_rot_x", 0), PlayerPrefs.GetFloat("trailer_rot_y", 0), PlayerPrefs.GetFloat("trailer_rot_z", 0));
     }
 	
 	public static void SetTrailerRot(Vector3 rot)
@@ -171,8 +161,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetSavedOnce()
     {
-        int b = PlayerPrefs.GetInt("savedonce", 0);
-        return b;
+        return PlayerPrefs.GetInt("savedonce", 0);
     }
 	
 	public static void SetSavedOnce(int b)
@@ -182,8 +171,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFatigue()
     {
-        int b = PlayerPrefs.GetInt("fatigue_seconds", 0);
-        return b;
+        return PlayerPrefs.GetInt("fatigue_seconds", 0);
     }
 	
 	public static void SetFatigue(int b)
@@ -195,8 +183,7 @@ public class Level : MonoBehaviour
     {
         // The default of -1 means "never stored for this vehicle", which keeps a real empty tank
         // at 0 separate from it. For vehicle 3 the key is "fuel_left_3".
-        float b = PlayerPrefs.GetFloat("fuel_left_"+veh_id, -1);
-        return b;
+        return PlayerPrefs.GetFloat("fuel_left_"+veh_id, -1);
     }
 	
 	public static void SetFuel(int veh_id, float b)
@@ -208,8 +195,7 @@ public class Level : MonoBehaviour
     {
         // Unlike the fuel key, this one has no separator before the id. For vehicle 3 the key is
         // "vehicle_damage3".
-        int b = PlayerPrefs.GetInt("vehicle_damage"+veh_id, 0);
-        return b;
+        return PlayerPrefs.GetInt("vehicle_damage"+veh_id, 0);
     }
 	
 	public static void SetVehicleDamage(int veh_id, int b)
@@ -219,8 +205,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTrailerDamage()
     {
-        int b = PlayerPrefs.GetInt("trailer_damage", 0);
-        return b;
+        return PlayerPrefs.GetInt("trailer_damage", 0);
     }
 	
 	public static void SetTrailerDamage(int b)
@@ -230,8 +215,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetJobCargo()
     {
-        int b = PlayerPrefs.GetInt("job_cargo", 0);
-        return b;
+        return PlayerPrefs.GetInt("job_cargo", 0);
     }
 	
 	public static void SetJobCargo(int b)
@@ -241,8 +225,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetJobDestCity()
     {
-        int b = PlayerPrefs.GetInt("job_dest_city", 0);
-        return b;
+        return PlayerPrefs.GetInt("job_dest_city", 0);
     }
 	
 	public static void SetJobDestCity(int b)
@@ -252,8 +235,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetJobDestCompany()
     {
-        int b = PlayerPrefs.GetInt("job_dest_company", 0);
-        return b;
+        return PlayerPrefs.GetInt("job_dest_company", 0);
     }
 	
 	public static void SetJobDestCompany(int b)
@@ -263,8 +245,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetJobReward()
     {
-        int b = PlayerPrefs.GetInt("job_reward", 0);
-        return b;
+        return PlayerPrefs.GetInt("job_reward", 0);
     }
 	
 	public static void SetJobReward(int b)
@@ -274,8 +255,7 @@ public class Level : MonoBehaviour
 	
 	public static float GetJobDistance()
     {
-        float b = PlayerPrefs.GetFloat("job_distance", 0);
-        return b;
+        return PlayerPrefs.GetFloat("job_distance", 0);
     }
 	
 	public static void SetJobDistance(float b)
@@ -285,8 +265,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicle()
     {
-        int b = PlayerPrefs.GetInt("vehicle", 0);
-        return b;
+        return PlayerPrefs.GetInt("vehicle", 0);
     }
 	
 	public static void SetVehicle(int b)
@@ -296,8 +275,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetCategory()
     {
-        int b = PlayerPrefs.GetInt("vehcategory", 0);
-        return b;
+        return PlayerPrefs.GetInt("vehcategory", 0);
     }
 	
 	public static void SetCategory(int b)
@@ -309,8 +287,7 @@ public class Level : MonoBehaviour
     {
         // The paint and wheel values default to 0, so an unsaved vehicle reads as option 0. For
         // vehID 7 the paint key is "vehiclepaint7".
-        int b = PlayerPrefs.GetInt("vehiclepaint"+vehID, 0);
-        return b;
+        return PlayerPrefs.GetInt("vehiclepaint"+vehID, 0);
     }
 	
 	public static void SetVehiclePaint(int vehID, int b)
@@ -320,8 +297,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleWheelsF(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehiclewheelsf"+vehID, 0);
-        return b;
+        return PlayerPrefs.GetInt("vehiclewheelsf"+vehID, 0);
     }
 	
 	public static void SetVehicleWheelsF(int vehID, int b)
@@ -331,8 +307,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleWheelsR(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehiclewheelsr"+vehID, 0);
-        return b;
+        return PlayerPrefs.GetInt("vehiclewheelsr"+vehID, 0);
     }
 	
 	public static void SetVehicleWheelsR(int vehID, int b)
@@ -344,8 +319,7 @@ public class Level : MonoBehaviour
     {
         // The default of -1 means nothing is stored for this vehicle. The beacon, exhaust,
         // bullbar, frame cover, grill LED and top bar getters below use the same default.
-        int b = PlayerPrefs.GetInt("vehicleantenna"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehicleantenna"+vehID, -1);
     }
 	
 	public static void SetVehicleAntenna(int vehID, int b)
@@ -355,8 +329,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleBeacon(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehiclebeacon"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehiclebeacon"+vehID, -1);
     }
 	
 	public static void SetVehicleBeacon(int vehID, int b)
@@ -366,8 +339,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleExhaust(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehicleexhaust"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehicleexhaust"+vehID, -1);
     }
 	
 	public static void SetVehicleExhaust(int vehID, int b)
@@ -377,8 +349,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleBullbar(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehiclebullbar"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehiclebullbar"+vehID, -1);
     }
 	
 	public static void SetVehicleBullbar(int vehID, int b)
@@ -388,8 +359,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleFramecover(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehicleframecover"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehicleframecover"+vehID, -1);
     }
 	
 	public static void SetVehicleFramecover(int vehID, int b)
@@ -399,8 +369,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleGrillLeds(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehiclegrillleds"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehiclegrillleds"+vehID, -1);
     }
 	
 	public static void SetVehicleGrillLeds(int vehID, int b)
@@ -411,8 +380,7 @@ public class Level : MonoBehaviour
 	public static string GetVehicleNameplate(int vehID)
     {
         // This returns an empty string when no nameplate has been stored for the vehicle.
-        string b = PlayerPrefs.GetString("vehiclenameplate"+vehID, string.Empty);
-        return b;
+        return PlayerPrefs.GetString("vehiclenameplate"+vehID, string.Empty);
     }
 	
 	public static void SetVehicleNameplate(int vehID, string b)
@@ -422,8 +390,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetVehicleTopBar(int vehID)
     {
-        int b = PlayerPrefs.GetInt("vehicletopbar"+vehID, -1);
-        return b;
+        return PlayerPrefs.GetInt("vehicletopbar"+vehID, -1);
     }
 	
 	public static void SetVehicleTopBar(int vehID, int b)
@@ -433,8 +400,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFirstTime()
     {
-        int b = PlayerPrefs.GetInt("firsttime", 0);
-        return b;
+        return PlayerPrefs.GetInt("firsttime", 0);
     }
 	
 	public static void SetFirstTime(int b)
@@ -444,8 +410,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetGameRated()
     {
-        int b = PlayerPrefs.GetInt("gamerated", 0);
-        return b;
+        return PlayerPrefs.GetInt("gamerated", 0);
     }
 	
 	public static void SetGameRated(int b)
@@ -455,8 +420,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTotalXP()
     {
-        int b = PlayerPrefs.GetInt("xppoints", 0);
-        return b;
+        return PlayerPrefs.GetInt("xppoints", 0);
     }
 	
 	public static void SetTotalXP(int b)
@@ -466,8 +430,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTotalRidesComplete()
     {
-        int b = PlayerPrefs.GetInt("ridescomplete", 0);
-        return b;
+        return PlayerPrefs.GetInt("ridescomplete", 0);
     }
 	
 	public static void SetTotalRidesComplete(int b)
@@ -477,8 +440,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetDeviceRange()
     {
-        int b = PlayerPrefs.GetInt("devicerange", 0);
-        return b;
+        return PlayerPrefs.GetInt("devicerange", 0);
     }
 	
 	public static void SetDeviceRange(int b)
@@ -488,8 +450,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFPSTest()
     {
-        int b = PlayerPrefs.GetInt("fpstest", 0);
-        return b;
+        return PlayerPrefs.GetInt("fpstest", 0);
     }
 	
 	public static void SetFPSTest(int b)
@@ -499,8 +460,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetSliderPedals()
     {
-        int b = PlayerPrefs.GetInt("sliderpedals", 0);
-        return b;
+        return PlayerPrefs.GetInt("sliderpedals", 0);
     }
 	
 	public static void SetSliderPedals(int b)
@@ -510,8 +470,7 @@ public class Level : MonoBehaviour
 	
 	public static float GetTotalDistance()
     {
-        float b = PlayerPrefs.GetFloat("totaldistance", 0);
-        return b;
+        return PlayerPrefs.GetFloat("totaldistance", 0);
     }
 	
 	public static void SetTotalDistance(float b)
@@ -521,8 +480,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTotalTime()
     {
-        int b = PlayerPrefs.GetInt("totaltime", 0);
-        return b;
+        return PlayerPrefs.GetInt("totaltime", 0);
     }
 	
 	public static void SetTotalTime(int b)
@@ -532,8 +490,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetTotalJobsDone()
     {
-        int b = PlayerPrefs.GetInt("totaljobsdone", 0);
-        return b;
+        return PlayerPrefs.GetInt("totaljobsdone", 0);
     }
 	
 	public static void SetTotalJobsDone(int b)
@@ -544,8 +501,7 @@ public class Level : MonoBehaviour
 	public static int GetLevel()
     {
         // Level starts at 1 rather than 0 when nothing is stored.
-        int b = PlayerPrefs.GetInt("level", 1);
-        return b;
+        return PlayerPrefs.GetInt("level", 1);
     }
 	
 	public static void SetLevel(int b)
@@ -556,8 +512,7 @@ public class Level : MonoBehaviour
 	public static int GetPurchasedMode(int m)
     {
         // The mode number is appended straight to the key. For m = 2 the key is "purchasedmode2".
-        int b = PlayerPrefs.GetInt("purchasedmode"+m, 0);
-        return b;
+        return PlayerPrefs.GetInt("purchasedmode"+m, 0);
     }
 	
 	public static void SetPurchasedMode(int m, int b)
@@ -569,8 +524,7 @@ public class Level : MonoBehaviour
     {
         // The key is "levelinfo" followed by m, then lev, with no separator. For m = 2 and lev = 5
         // that gives "levelinfo25".
-        int b = PlayerPrefs.GetInt("levelinfo"+m+lev, 0);
-        return b;
+        return PlayerPrefs.GetInt("levelinfo"+m+lev, 0);
     }
 	
 	public static void SetLevelInfo(int m, int lev, int i)
@@ -582,8 +536,7 @@ public class Level : MonoBehaviour
     {
         // This key is built the same way as the levelinfo key. For m = 2 and lev = 5 it is
         // "levelstars25".
-        int b = PlayerPrefs.GetInt("levelstars"+m+lev, 0);
-        return b;
+        return PlayerPrefs.GetInt("levelstars"+m+lev, 0);
     }
 	
 	public static void SetLevelStars(int m, int lev, int i)
@@ -594,8 +547,7 @@ public class Level : MonoBehaviour
 	public static string GetLicensePlateText()
     {
         // A plate that has never been set reads as "PLAYER".
-        string b = PlayerPrefs.GetString("licenseplatetxt", "PLAYER");
-        return b;
+        return PlayerPrefs.GetString("licenseplatetxt", "PLAYER");
     }
 	
 	public static void SetLicensePlateText(string b)
@@ -605,8 +557,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetRemoveAds()
     {
-        int b = PlayerPrefs.GetInt("removeads", 0);
-        return b;
+        return PlayerPrefs.GetInt("removeads", 0);
     }
 	
 	public static void SetRemoveAds(int b)
@@ -616,8 +567,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetPlayTimes()
     {
-        int b = PlayerPrefs.GetInt("playtimes", 0);
-        return b;
+        return PlayerPrefs.GetInt("playtimes", 0);
     }
 	
 	public static void SetPlayTimes(int b)
@@ -627,8 +577,7 @@ public class Level : MonoBehaviour
 
 	public static int GetSetDrivingPopup()
     {
-        int b = PlayerPrefs.GetInt("drivingpopup", 0);
-        return b;
+        return PlayerPrefs.GetInt("drivingpopup", 0);
     }
 	
 	public static void SetSetDrivingPopup(int b)
@@ -638,8 +587,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetDeviceRangeManual()
     {
-        int b = PlayerPrefs.GetInt("devicerangemanual", 0);
-        return b;
+        return PlayerPrefs.GetInt("devicerangemanual", 0);
     }
 	
 	public static void SetDeviceRangeManual(int b)
@@ -649,8 +597,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetMetricsManual()
     {
-        int b = PlayerPrefs.GetInt("metricsmanual", 0);
-        return b;
+        return PlayerPrefs.GetInt("metricsmanual", 0);
     }
 	
 	public static void SetMetricsManual(int b)
@@ -660,8 +607,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetGear()
     {
-        int b = PlayerPrefs.GetInt("gear", 0);
-        return b;
+        return PlayerPrefs.GetInt("gear", 0);
     }
 	
 	public static void SetGear(int b)
@@ -672,8 +618,7 @@ public class Level : MonoBehaviour
 	public static int GetHideDashboard()
     {
         // The default is 1, so the dashboard counts as hidden until a 0 is stored.
-        int b = PlayerPrefs.GetInt("hidedashboard", 1);
-        return b;
+        return PlayerPrefs.GetInt("hidedashboard", 1);
     }
 	
 	public static void SetHideDashboard(int b)
@@ -683,8 +628,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetSpeed()
     {
-        int b = PlayerPrefs.GetInt("speed", 0);
-        return b;
+        return PlayerPrefs.GetInt("speed", 0);
     }
 	
 	public static void SetSpeed(int b)
@@ -694,8 +638,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetDrivingMode()
     {
-        int b = PlayerPrefs.GetInt("drivingmode", 0);
-        return b;
+        return PlayerPrefs.GetInt("drivingmode", 0);
     }
 
     public static void SetDrivingMode(int b)
@@ -706,8 +649,7 @@ public class Level : MonoBehaviour
     public static float GetSensitivity()
     {
         // Sensitivity defaults to 0.25 when no value is stored.
-        float b = PlayerPrefs.GetFloat("sensitivity", 0.25f);
-        return b;
+        return PlayerPrefs.GetFloat("sensitivity", 0.25f);
     }
 
     public static void SetSensitivity(float b)
@@ -717,8 +659,7 @@ public class Level : MonoBehaviour
 
 	public static int GetGoogleLogin()
     {
-        int b = PlayerPrefs.GetInt("googlelogin", 0);
-        return b;
+        return PlayerPrefs.GetInt("googlelogin", 0);
     }
 	
 	public static void SetGoogleLogin(int b)
@@ -728,8 +669,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbLogin()
     {
-        int b = PlayerPrefs.GetInt("fblogin", 0);
-        return b;
+        return PlayerPrefs.GetInt("fblogin", 0);
     }
 	
 	public static void SetFbLogin(int b)
@@ -739,8 +679,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbInvited()
     {
-        int b = PlayerPrefs.GetInt("fbinvited", 0);
-        return b;
+        return PlayerPrefs.GetInt("fbinvited", 0);
     }
 	
 	public static void SetFbInvited(int b)
@@ -750,8 +689,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbLiked()
     {
-        int b = PlayerPrefs.GetInt("fblike", 0);
-        return b;
+        return PlayerPrefs.GetInt("fblike", 0);
     }
 	
 	public static void SetFbLiked(int b)
@@ -761,8 +699,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetYoutubeSubscribed()
     {
-        int b = PlayerPrefs.GetInt("youtubesubscribed", 0);
-        return b;
+        return PlayerPrefs.GetInt("youtubesubscribed", 0);
     }
 	
 	public static void SetYoutubeSubscribed(int b)
@@ -772,8 +709,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetGoogleFollowed()
     {
-        int b = PlayerPrefs.GetInt("googlefollowed", 0);
-        return b;
+        return PlayerPrefs.GetInt("googlefollowed", 0);
     }
 	
 	public static void SetGoogleFollowed(int b)
@@ -783,8 +719,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetInstaFollowed()
     {
-        int b = PlayerPrefs.GetInt("instafollow", 0);
-        return b;
+        return PlayerPrefs.GetInt("instafollow", 0);
     }
 	
 	public static void SetInstaFollowed(int b)
@@ -796,8 +731,7 @@ public class Level : MonoBehaviour
     {
         // The value is an int, so whatever time unit the caller stores has to fit in 32 bits. It
         // reads as 0 when the key has never been written.
-        int b = PlayerPrefs.GetInt("lastrewarded", 0);
-        return b;
+        return PlayerPrefs.GetInt("lastrewarded", 0);
     }
 	
 	public static void SetLastTimeRewardedVideo(int b)
@@ -807,8 +741,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbScoreShared()
     {
-        int b = PlayerPrefs.GetInt("fbscoreshared", 0);
-        return b;
+        return PlayerPrefs.GetInt("fbscoreshared", 0);
     }
 	
 	public static void SetFbScoreShared(int b)
@@ -818,8 +751,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbShared()
     {
-        int b = PlayerPrefs.GetInt("fbshared", 0);
-        return b;
+        return PlayerPrefs.GetInt("fbshared", 0);
     }
 
     public static void SetFbShared(int b)
@@ -831,8 +763,7 @@ public class Level : MonoBehaviour
     {
         // The Facebook user id, name and email are kept as plain PlayerPrefs strings. Each one
         // reads as empty until it is set.
-        string b = PlayerPrefs.GetString("fbuserid", string.Empty);
-        return b;
+        return PlayerPrefs.GetString("fbuserid", string.Empty);
     }
 
 	public static void SetFBUserID(string b)
@@ -842,8 +773,7 @@ public class Level : MonoBehaviour
 	
 	public static string GetFBName()
     {
-        string b = PlayerPrefs.GetString("fbname", string.Empty);
-        return b;
+        return PlayerPrefs.GetString("fbname", string.Empty);
     }
 
 	public static void SetFBName(string b)
@@ -853,8 +783,7 @@ public class Level : MonoBehaviour
 	
 	public static string GetFBEmail()
     {
-        string b = PlayerPrefs.GetString("fbemail", string.Empty);
-        return b;
+        return PlayerPrefs.GetString("fbemail", string.Empty);
     }
 
 	public static void SetFBEmail(string b)
@@ -864,8 +793,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetFbShareUnlockVehicle()
     {
-        int b = PlayerPrefs.GetInt("sharefbunlockvehicle", 0);
-        return b;
+        return PlayerPrefs.GetInt("sharefbunlockvehicle", 0);
     }
 	
 	public static void SetFbShareUnlockVehicle(int b)
@@ -875,8 +803,7 @@ public class Level : MonoBehaviour
 	
 	public static int GetReached200MPH()
     {
-        int b = PlayerPrefs.GetInt("reach200mph", 0);
-        return b;
+        return PlayerPrefs.GetInt("reach200mph", 0);
     }
 	
 	public static void SetReached200MPH(int b)
@@ -888,8 +815,7 @@ public class Level : MonoBehaviour
     {
         // The key is per player slot. For p_id 1 it is "mpplayerveh1", and an unset slot reads as
         // vehicle 0.
-        int b = PlayerPrefs.GetInt("mpplayerveh"+p_id, 0);
-        return b;
+        return PlayerPrefs.GetInt("mpplayerveh"+p_id, 0);
     }
 	
 	public static void SetMPPlayerVeh(int p_id, int veh_id)

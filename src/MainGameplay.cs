@@ -639,7 +639,7 @@ public class MainGameplay : MonoBehaviour {
 			
 			if (skidmarks)
 			{
-				Skidmarks tempSkid = (Skidmarks)Instantiate (skidmarks, Vector3.zero, Quaternion.identity);
+				Skidmarks tempSkid = Instantiate (skidmarks, Vector3.zero, Quaternion.identity);
 				vehicles[c].transform.GetComponent<CarDynamics>().skidmarks = tempSkid;
 			}
 		}
@@ -1615,8 +1615,7 @@ public class MainGameplay : MonoBehaviour {
 			}
 			
 			// SPEEDOMETER
-			int speed_i = Mathf.RoundToInt(vehicles[currVehicle].vehicleController.vehicleSpeed);
-			val_speed.text = speed_i.ToString();
+			val_speed.text = Mathf.RoundToInt(vehicles[currVehicle].vehicleController.vehicleSpeed).ToString();
 			
 			if (Level.GetSpeed() == 1) {
 				val_speed_metric.text = "MPH";
@@ -1731,7 +1730,7 @@ public class MainGameplay : MonoBehaviour {
 				StartStopEngine (true);
 			}
 			
-			// FINISH, 2 SEC WAITTIME
+			// FINISH, 1.5 SEC WAITTIME
 			if ((enteredfinish) && (Time.time - last_update_finish > 1.5f))
 			{
 				vehicles[currVehicle].GetComponent<Rigidbody>().velocity = Vector3.zero;
@@ -2459,9 +2458,7 @@ public class MainGameplay : MonoBehaviour {
 				// at level 4 gives 32000-30000 = 2000, so 0.2.
 				float levelup_val = (float)Level.GetTotalXP()-(float)(10000*(Level.GetLevel()-1));
 				
-				float percent_levelup = levelup_val / 10000.0f;
-				
-				progressbar_levelup.value = percent_levelup;
+				progressbar_levelup.value = levelup_val / 10000.0f;
 				
 				// PLAY LEVEL COMPLETE SOUND
 				level_complete.Play();

@@ -174,8 +174,7 @@ public class MainMenu : MonoBehaviour
         // example, 25,000 XP at level 3 gives 25,000 - 20,000 = 5,000, so the slider is at 0.5.
         // The subtraction is done in integers before the float conversion.
         float xp_to_compare = Level.GetTotalXP() - (10000 * (Level.GetLevel() - 1));
-        float proggy = xp_to_compare / 10000;
-        progress_slider.value = proggy;
+        progress_slider.value = xp_to_compare / 10000;
 
 
         // Resets time scale in case the menu is reached with time scaled.
@@ -838,8 +837,7 @@ public class MainMenu : MonoBehaviour
         {
             for (int j = 0; j < 10; j++)
             {
-                string x = i + "." + j + "." + Level.GetLevelInfo(i, j) + "." + Level.GetLevelStars(i, j);
-                str += x + ",";
+                str += i + "." + j + "." + Level.GetLevelInfo(i, j) + "." + Level.GetLevelStars(i, j) + ",";
             }
         }
 

@@ -41,7 +41,7 @@ namespace PathologicalGames
 			if (inst == null)
 			{
 				Transform prefab = prefabs.Find(p => p.name == prefabName);
-				inst = ((GameObject)Instantiate(prefab.gameObject)).transform;
+				inst = Instantiate(prefab.gameObject).transform;
 				instances[inst] = prefabName;
 			}
 
