@@ -153,10 +153,10 @@ public class AI_Pedestrians : MonoBehaviour
 		// rotation, facing along the path.
 		pos.LookAt(t_next_waypoint);
 
-		// This local shadows the field. The pool must hold prefabs "human0" through "human15".
-		int maxHumans = 16;
+		// The pool must hold prefabs "human0" through "human15".
+		int prefabCount = 16;
 
-		int pick = Random.Range(0, maxHumans);
+		int pick = Random.Range(0, prefabCount);
 		GameObject temp = PoolManager.Pools["Humans"].Spawn("human"+pick, new Vector3(pos.position.x, pos.position.y+0.2f, pos.position.z), pos.rotation).gameObject;
 		
 		AI_Human chScript = temp.GetComponent<AI_Human>();

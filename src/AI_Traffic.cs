@@ -49,7 +49,7 @@ public class AI_Traffic : MonoBehaviour {
 		bool closed, 
 		bool hw,
 		int mcars,
-		bool mm,
+		bool m_main_menu,
 		bool lights_on
 		)
 	{
@@ -70,7 +70,7 @@ public class AI_Traffic : MonoBehaviour {
 
 		maxCars = mcars;
 
-		main_menu = mm;
+		main_menu = m_main_menu;
 
 		headlights_on = lights_on;
 
@@ -252,14 +252,14 @@ public class AI_Traffic : MonoBehaviour {
 
 		// Normally picks "traffic0" to "traffic12". Allowing trucks adds 13 and 14, which are
 		// flagged as trucks below.
-		int maxCars = 13;
+		int prefabCount = 13;
 
 		if(allow_trucks)
 		{
-			maxCars = 15;
+			prefabCount = 15;
 		}
 
-		int pick = Random.Range(0, maxCars);
+		int pick = Random.Range(0, prefabCount);
 		GameObject temp = PoolManager.Pools["Traffic"].Spawn("traffic"+pick, new Vector3(pos.position.x, pos.position.y+0.2f, pos.position.z), pos.rotation).gameObject;
 		
 		AI_Car chScript = temp.GetComponent<AI_Car>();

@@ -37,11 +37,11 @@ public class FastLoader : MonoBehaviour
             {
                 if (IsAPrefab(child.gameObject.name))
                 {
-                    GameObject objj = (GameObject)GameObject.Instantiate(mainLoader.prefabs[GetIndexByName(child.gameObject.name)],
+                    GameObject replacement = GameObject.Instantiate(mainLoader.prefabs[GetIndexByName(child.gameObject.name)],
                         child.position, child.rotation);
-                    objj.transform.parent = child.parent;
-                    objj.transform.localScale = child.localScale;
-                    objj.name = child.gameObject.name;
+                    replacement.transform.parent = child.parent;
+                    replacement.transform.localScale = child.localScale;
+                    replacement.name = child.gameObject.name;
                     GameObject.DestroyImmediate(child.gameObject);
                 }
             }

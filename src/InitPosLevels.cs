@@ -42,29 +42,29 @@ public class InitPosLevels : MonoBehaviour
 		// mode array need at least 10 entries.
 		for (int i = 0; i <= Lv_cnt; i++)
 		{
-			GameObject original = UnityEngine.Object.Instantiate<GameObject>(this.btnPreb);
-			original.transform.parent = base.transform;
-			original.transform.localPosition = new Vector3((float)(this.BTN_INTERVAL * i), 0f, 0f);
-			original.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.btnPreb);
+			button.transform.parent = base.transform;
+			button.transform.localPosition = new Vector3((float)(this.BTN_INTERVAL * i), 0f, 0f);
+			button.transform.localScale = new Vector3(1f, 1f, 1f);
 			// The same button object is shared by all nine mode arrays.
-			MainMenu.Instance.mode0_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode1_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode2_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode3_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode4_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode5_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode6_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode7_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			MainMenu.Instance.mode8_level_buttons[i] = original.transform.GetComponent<LevelButton>();
-			LevelButton component = original.transform.GetComponent<LevelButton>();
-			component.mainMenu = this.mainMenu;
-			component.sound_canplay = this.complay;
-			component.sound_locked = this.locked;
-			component.level_id = i;
-			component.map_id = this.mapId[i];
-			component.mode_id = this.modelId[i];
+			MainMenu.Instance.mode0_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode1_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode2_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode3_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode4_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode5_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode6_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode7_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			MainMenu.Instance.mode8_level_buttons[i] = button.transform.GetComponent<LevelButton>();
+			LevelButton levelButton = button.transform.GetComponent<LevelButton>();
+			levelButton.mainMenu = this.mainMenu;
+			levelButton.sound_canplay = this.complay;
+			levelButton.sound_locked = this.locked;
+			levelButton.level_id = i;
+			levelButton.map_id = this.mapId[i];
+			levelButton.mode_id = this.modelId[i];
 			// Localization keys run from level1 to level10.
-			component.text_level.key = "level" + (i + 1);
+			levelButton.text_level.key = "level" + (i + 1);
 		}
 	}
 
