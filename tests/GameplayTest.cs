@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The gameplay jobs through the "Gameplay" scene, then the rules they rest on.</summary>
+/// <summary>What the player does in the "Gameplay" scene, then the rules it rests on.</summary>
 public class GameplayTest : GameTest
 {
 	static MainGameplay Main => MainGameplay.Instance;
@@ -25,7 +25,7 @@ public class GameplayTest : GameTest
 
 	static bool Shown(int destination) => Main.maplevel.DestinationPoints[destination].gameObject.activeSelf;
 
-	// ---- the jobs ----
+	// ---- what the player does ----
 
 	[Fact]
 	public void Start_spawns_the_modes_vehicles_at_the_spawn_points_and_starts_the_engine()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu jobs through the "MainMenu" scene, then the rules they rest on.</summary>
+/// <summary>What the player does in the "MainMenu" scene, then the rules it rests on.</summary>
 public class MenuTest : GameTest
 {
 	static MainMenu Menu => MainMenu.Instance;
@@ -21,7 +21,7 @@ public class MenuTest : GameTest
 
 	static string[] OpenPanels() => UnityEngine.Object.FindObjectsOfType<CustomPanel>().Where(p => p.is_active).Select(p => p.name).ToArray();
 
-	// ---- the jobs ----
+	// ---- what the player does ----
 
 	[Fact]
 	public void Awake_shows_saved_progress_and_sets_first_time_things()
