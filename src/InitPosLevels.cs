@@ -44,7 +44,7 @@ public class InitPosLevels : MonoBehaviour
 		{
 			GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.btnPreb);
 			button.transform.parent = base.transform;
-			button.transform.localPosition = new Vector3((float)(this.BTN_INTERVAL * i), 0f, 0f);
+			button.transform.localPosition = new Vector3(this.BTN_INTERVAL * i, 0f, 0f);
 			button.transform.localScale = new Vector3(1f, 1f, 1f);
 			// The same button object is shared by all nine mode arrays.
 			MainMenu.Instance.mode0_level_buttons[i] = button.transform.GetComponent<LevelButton>();
